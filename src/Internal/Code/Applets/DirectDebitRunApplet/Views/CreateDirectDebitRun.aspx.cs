@@ -1,0 +1,22 @@
+using System;
+using System.Web.UI;
+using Welririx.DAO;
+using Welririx.QueryBuilder;
+
+namespace Welririx.Billing
+{
+    /// <summary>
+    /// Page for creating the direct debit run
+    /// </summary>
+    public class CreateDirectDebitRun : Welririx.UI.Web.Controls.Page
+    {
+        /// <summary>
+        /// Event triggered the the page is loaded
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}
