@@ -1,7 +1,6 @@
 using System.Web;
 using Welririx.Core;
 using Welririx.Core.Data;
-using Welririx.Search;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;

@@ -14,7 +14,6 @@ namespace Welririx.Billing
     using Welririx.Core.BatchProcessing;
     using Welririx.Core.Business;
     using Welririx.UI.Web;
-    using Welririx.UI.Web.Communication;
 	using Welririx.UI.Web.Controls;
 	using Welririx.UI.Web.Events;
 

@@ -1,6 +1,5 @@
 using Welririx.Core;
 using Welririx.UI.Web.Controls;
-using Welririx.Scripting;
 using System;
 using System.Data.SqlClient;
 using System.Web;

@@ -1,23 +1,13 @@
-using Welririx.UI.Web.Clientside;
 using System;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Renderer;
 using Welririx.UI.Web.Events;
-using Welririx.UI.Web.Section;
-using Welririx.UI.Web.Dataview;
 
 using Welririx.Core;
-using Welririx.Core.Validator;
 using Welririx.Core.Business;
-using Welririx.Core.Search;
 using Welririx.Core.BatchProcessing;
-using DataState = Welririx.Core.Search.DataState;
 
 using System.Web;
-using Welririx.Billing.Entities;
-using Welririx.Billing.Validators;
-using Welririx.Billing.Search;
 
 namespace Welririx.Billing
 {

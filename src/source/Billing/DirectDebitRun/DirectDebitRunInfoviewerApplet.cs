@@ -1050,7 +1050,7 @@ namespace Welririx.Billing
             string strBatchManagerComputerName = NullDefault.StringDefault;
             Hashtable hsResult = new Hashtable ();
 
-            result += p_objDirectDebitRun.GetBillingBatchManagerConfigInfo(m_TASKNAMEXMLNode, out hsResult);
+            result += p_objDirectDebitRun.GetBillingBatchManagerConfigInfo(m_TASKNAMEXMLNode, ref hsResult);
             // Save now the value
             if (result.IsSuccess)
             {
@@ -1081,7 +1081,7 @@ namespace Welririx.Billing
 					result+=objDirectDebitRun.LoadByKey();
 				}
 				// Call the halt method
-				result+=objDirectDebitRun.HaltThisRun(out strMessage,out bSuccess);
+				result+=objDirectDebitRun.HaltThisRun(ref strMessage,ref bSuccess);
                 if (result.IsSuccess)
                 {
                     if (!bSuccess && (strMessage.Trim() != NullDefault.StringDefault))
@@ -2104,7 +2104,7 @@ namespace Welririx.Billing
         {
             Result result = Result.Success;
             string strMessage = NullDefault.StringDefault;
-            result += ServerApplication.Strings.LoadLocalString(out strMessage, this , p_sMessageID);
+            result += ServerApplication.Strings.LoadLocalString(ref strMessage, this , p_sMessageID);
             if (result.IsSuccess)
             {
                 // Open a message box.

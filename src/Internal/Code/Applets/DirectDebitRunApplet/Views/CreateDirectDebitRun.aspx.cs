@@ -1,7 +1,5 @@
 using System;
 using System.Web.UI;
-using Welririx.DAO;
-using Welririx.QueryBuilder;
 
 namespace Welririx.Billing
 {

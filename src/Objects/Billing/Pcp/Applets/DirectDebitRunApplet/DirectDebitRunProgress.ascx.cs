@@ -7,12 +7,8 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Xml.XPath;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Drawing;
-using Welririx.Data;
-using Welririx.Foundation;
 using Welririx.Core.Data;
 using Welririx.Core;
-using Welririx.Scripting;
 
 namespace Welririx.Billing
 {
