@@ -232,9 +232,9 @@ namespace Welririx.UI.Web.Controls
 			return Result.Success;
 		}
 
-		public Result AddTextTemplate(string id, string template, int width, bool visible)
+		public Result AddTextTemplate(string id, string template, int width, bool wrap)
 		{
-			m_Parent.Controls.Add(new TextTemplate { ID = id, Width = width, Visible = visible });
+			m_Parent.Controls.Add(new TextTemplate { ID = id, Width = width });
 			return Result.Success;
 		}
 

@@ -110,7 +110,11 @@ namespace Welririx.Core
 		{
 			Type type = AppDomain.CurrentDomain.GetAssemblies()
 				.Select(a => a.GetType(moniker, false)).FirstOrDefault(t => t != null);
-			return type == null ? null : Activator.CreateInstance(type);
+			if (type == null) return null;
+			object component = Activator.CreateInstance(type);
+			System.Reflection.PropertyInfo owner = type.GetProperty("User");
+			if (owner != null && user != null) owner.SetValue(component, user, null);
+			return component;
 		}
 
 		/// <summary>Creates the component that implements the interface T (IName is served by Name).</summary>
