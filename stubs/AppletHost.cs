@@ -185,9 +185,10 @@ namespace Welririx.UI.Web
 			while (m_Actions.Count > 0)
 			{
 				KeyValuePair<VisualApplet, Func<Result>> next = m_Actions.Dequeue();
-				if (m_Stack.Contains(next.Key)) Request(next.Key, next.Value);
+				if (m_Stack.Contains(next.Key) && next.Key.ViewUrl != null) Request(next.Key, next.Value);
 			}
-			for (int i = 0; i < 3 && Top != null && (!Top.ViewShown || m_Target != Top); i++) Request(Top, null);
+			for (int i = 0; i < 3 && Top != null && Top.ViewUrl != null && (!Top.ViewShown || m_Target != Top); i++) Request(Top, null);
+			if (Top == null || Top.ViewUrl == null) m_sScreen = "(no view)\n";
 			StringBuilder text = new StringBuilder(m_sScreen);
 			foreach (string message in m_Messages) text.AppendLine(message);
 			m_Messages.Clear();
@@ -202,7 +203,11 @@ namespace Welririx.UI.Web
 			ViewRequest request = new ViewRequest(applet.ViewUrl.TrimStart('/'));
 			HttpRuntime.ProcessRequest(request);
 			request.Done.WaitOne();
-			if (m_sScreen.Length == 0) m_sScreen = "(view failed) " + applet.ViewUrl + "\n" + Regex.Replace(request.Output.ToString(), "<[^>]+>", " ");
+			if (m_sScreen.Length == 0)
+			{
+				string page = Regex.Replace(Regex.Replace(request.Output.ToString(), "<[^>]+>", " "), @"\s+", " ");
+				m_sScreen = "(view failed) " + applet.ViewUrl + ": " + page.Substring(Math.Max(0, page.IndexOf("Error 500")), Math.Min(400, page.Length - Math.Max(0, page.IndexOf("Error 500")))) + "\n";
+			}
 			applet.LivePage = null;
 			foreach (ClientCommand command in applet.Commands) { string line = command.Describe(); if (line != null) m_Messages.Add(line); }
 			applet.Commands.Clear();
@@ -210,7 +215,7 @@ namespace Welririx.UI.Web
 
 		private void Record(Result result)
 		{
-			if (!result.IsSuccess) m_Messages.AddRange(result.Messages.Select(m => "Error: " + m));
+			if (!result.IsSuccess) m_Messages.AddRange(result.Messages.Where(m => m.Length > 0).Select(m => "Error: " + m));
 		}
 
 		private class ViewRequest : SimpleWorkerRequest
@@ -240,6 +245,7 @@ namespace Welririx.UI.Web
 			page.Applet = applet;
 			applet.LivePage = page;
 			foreach (KeyValuePair<string, string> view in applet.SubViews.ToList()) LoadInto(page, view.Key, view.Value);
+			foreach (Control control in All<Control>(page).Where(c => c.ID != null && applet.Visible.ContainsKey(c.ID))) control.Visible = applet.Visible[control.ID];
 			if (!applet.ViewShown)
 			{
 				applet.ViewShown = true;
@@ -275,12 +281,14 @@ namespace Welririx.UI.Web
 		{
 			VisualApplet applet = page.Applet;
 			string activeTab = Converter.CastToString(applet.GetStateValue(ActiveTab));
-			foreach (Control control in All<Control>(page).Where(c => c.ID != null).ToList())
+			List<Control> controls = All<Control>(page).Where(c => c.ID != null).ToList();
+			foreach (Control control in controls) applet.Visible[control.ID] = control.Visible;
+			foreach (Control control in controls)
 			{
 				object value;
 				if (applet.Values.TryGetValue(control.ID, out value) && !(value is GridState))
 				{
-					string text = value is DateTime ? ((DateTime)value).ToString(((DateTime)value).TimeOfDay.Ticks == 0 ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm") : Converter.CastToString(value);
+					string text = Text(control, value);
 					if (control is ITextControl) ((ITextControl)control).Text = text;
 					if (control is System.Web.UI.WebControls.CheckBox) ((System.Web.UI.WebControls.CheckBox)control).Checked = Convert.ToBoolean(value);
 					if (control is ListControl) ((ListControl)control).SelectedValue = text;
@@ -289,6 +297,7 @@ namespace Welririx.UI.Web
 				if (applet.Enabled.TryGetValue(control.ID, out enabled) && control is WebControl) ((WebControl)control).Enabled = enabled;
 				if (control is TabPage && activeTab != control.ID) control.Visible = false;
 				if (control is Grid) StateOf(applet, (Grid)control).Fill();
+				if (control is EditBox && !applet.Values.ContainsKey(control.ID) && ((EditBox)control).Text.Length > 0) applet.Values[control.ID] = ((EditBox)control).Text;
 			}
 		}
 
@@ -322,6 +331,14 @@ namespace Welririx.UI.Web
 			else if (control is System.Web.UI.WebControls.Label && Clean(((ITextControl)control).Text).Length > 0) text.AppendLine(control.ID + ": " + Clean(((ITextControl)control).Text));
 			if (control is ListControl) return;
 			foreach (Control child in control.Controls) Describe(applet, child, text);
+		}
+
+		/// <summary>A value as its control shows it: dates by the edit box's data type.</summary>
+		private static string Text(Control control, object value)
+		{
+			if (!(value is DateTime)) return Converter.CastToString(value);
+			EditBox box = control as EditBox;
+			return ((DateTime)value).ToString(box != null && box.DataType == "Date" ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm");
 		}
 
 		private static string Clean(string html)
@@ -384,9 +401,10 @@ namespace Welririx.UI.Web
 			if (control is System.Web.UI.WebControls.CheckBox) return has ? Convert.ToBoolean(value) : ((System.Web.UI.WebControls.CheckBox)control).Checked;
 			if (control is ListControl) return has ? value : ((ListControl)control).SelectedValue;
 			EditBox box = control as EditBox;
-			if (box == null || (has && !(value is string))) return has ? value : null;
-			string text = has ? (string)value : box.Text;
+			if (box == null) return has ? value : null;
+			string text = has ? Text(box, value) : box.Text;
 			if (text.Trim().Length == 0) return "";
+			if (box.DataType == "Date") return DateTime.Parse(text).Date;
 			if (box.DataType == "DateTime") return DateTime.Parse(text);
 			if (box.DataType == "Integer") return int.Parse(text);
 			return text;

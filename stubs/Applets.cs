@@ -55,7 +55,7 @@ namespace Welririx.UI.Web
 		public string Caption { get; private set; }
 		public MessageBoxType Type { get; private set; }
 		public EventDelegate Callback { get; private set; }
-		public override string Describe() { return "MessageBox (" + Type + ") " + Caption + ": " + Message; }
+		public override string Describe() { return "MessageBox (" + Type + ") " + (Caption != null ? Caption + ": " : "") + Message; }
 	}
 
 	public class CmdSetInternalButtonDisabled : ClientCommand
@@ -93,6 +93,8 @@ namespace Welririx.UI.Web
 
 		/// <summary>Control values by control id.</summary>
 		public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+		/// <summary>Visibility the applet gave controls, kept between requests, by control id.</summary>
+		public readonly Dictionary<string, bool> Visible = new Dictionary<string, bool>();
 		/// <summary>Enabled state set by commands, by control id.</summary>
 		public readonly Dictionary<string, bool> Enabled = new Dictionary<string, bool>();
 		/// <summary>User controls loaded into containers and tab pages, by container id.</summary>
@@ -171,6 +173,7 @@ namespace Welririx.UI.Web
 			ViewShown = false;
 			Values.Clear();
 			Enabled.Clear();
+			Visible.Clear();
 			SubViews.Clear();
 			return Result.Success;
 		}
@@ -214,7 +217,7 @@ namespace Welririx.UI.Web
 		protected Result OpenMessageBox(string message, EventDelegate callback, CmdShowMessageBox.MessageBoxButton buttons)
 		{
 			PendingAnswer = callback;
-			return Page.AddCommand(new CmdShowMessageBox(message, buttons.ToString(), CmdShowMessageBox.MessageBoxType.Information, callback));
+			return Page.AddCommand(new CmdShowMessageBox(message, "Yes / No", CmdShowMessageBox.MessageBoxType.Information, callback));
 		}
 	}
 
@@ -256,6 +259,7 @@ namespace Welririx.UI.Web
 			foreach (EditBox box in AppletHost.All<EditBox>(LivePage).Where(b => !string.IsNullOrEmpty(b.CommonID)))
 			{
 				object value = GetControlValue(box.ID);
+				if (box.Upper && value is DateTime && ((DateTime)value).TimeOfDay.Ticks == 0) value = ((DateTime)value).AddDays(1).AddSeconds(-1);
 				if (Converter.CastToString(value).Trim().Length > 0)
 					where.Add(box.CommonID + (box.Upper ? " <= " : box.Lower ? " >= " : " = ") + Database.Arg(args, value));
 			}

@@ -115,6 +115,7 @@ namespace Welririx.UI.Web.Controls
 	}
 
 	/// <summary>A grid: its columns, the FROM clause it is searched from and the component list id it is bound to.</summary>
+	[ParseChildren(false)]
 	public class Grid : WebControl
 	{
 		public string From { get; set; }

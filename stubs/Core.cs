@@ -103,18 +103,35 @@ namespace Welririx.Core
 
 		public static LocalStrings Strings { get { return m_Strings; } }
 
-		public static DateTime GetDateNow() { return DateTime.Now; }
+		/// <summary>The server's date and time, to the second.</summary>
+		public static DateTime GetDateNow()
+		{
+			DateTime now = DateTime.Now;
+			return now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));
+		}
 
 		/// <summary>Creates the component whose class has the full type name given (the moniker).</summary>
 		public static object NewComponent(string moniker, AccessControl.User user)
 		{
-			Type type = AppDomain.CurrentDomain.GetAssemblies()
-				.Select(a => a.GetType(moniker, false)).FirstOrDefault(t => t != null);
+			Type type = Assemblies().Select(a => a.GetType(moniker, false)).FirstOrDefault(t => t != null);
 			if (type == null) return null;
 			object component = Activator.CreateInstance(type);
 			System.Reflection.PropertyInfo owner = type.GetProperty("User");
 			if (owner != null && user != null) owner.SetValue(component, user, null);
 			return component;
+		}
+
+		/// <summary>The application's assemblies: those loaded and those in its bin folder.</summary>
+		private static IEnumerable<System.Reflection.Assembly> Assemblies()
+		{
+			AppDomain domain = AppDomain.CurrentDomain;
+			string bin = Path.Combine(domain.BaseDirectory, domain.RelativeSearchPath ?? "");
+			foreach (string file in Directory.GetFiles(bin, "*.dll"))
+			{
+				try { System.Reflection.Assembly.Load(System.Reflection.AssemblyName.GetAssemblyName(file)); }
+				catch (BadImageFormatException) { }
+			}
+			return domain.GetAssemblies();
 		}
 
 		/// <summary>Creates the component that implements the interface T (IName is served by Name).</summary>

@@ -282,6 +282,8 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
+			// The batch manager moves the schedule on: decide on its stored state.
+			m_Schedule.Load(m_Schedule.ScheduleKey);
 			if (m_Schedule.TaskStatus == BatchTaskStatus.Running)
 			{
 				m_Schedule.TaskStatus = BatchTaskStatus.Stopping;
@@ -365,7 +367,7 @@ namespace Welririx.Billing
 
 		internal static DateTime DateOf(object p_oValue)
 		{
-			return p_oValue is DateTime ? (DateTime)p_oValue : NullDefault.DateTimeDefault;
+			return p_oValue is DateTime ? (DateTime)p_oValue : p_oValue is string ? DateTime.Parse((string)p_oValue) : NullDefault.DateTimeDefault;
 		}
 		#endregion
 	}
