@@ -141,6 +141,7 @@ namespace Example
 			m_Host.Type("rbProcessingMethod", "1");
 			m_Host.Type("ebDirectDebitRunStartDateTime", DateTime.Now.AddDays(1).ToString("yyyy-MM-dd 06:00"));
 			Show("Recreate the ACH file of run 3 at a start date time", m_Host.Click("btnGenerate"));
+			Show("Its Status tab", m_Host.Click("tbpStatus"));
 		}
 
 		/// <summary>Sets a run's stored task condition, as the batch manager would while it runs the task.</summary>

@@ -53,6 +53,13 @@ namespace Welririx.UI.Web
 		/// <summary>Runs a statement on the database, as the batch manager or a data load would.</summary>
 		public int Sql(string sql) { return Database.Execute(sql); }
 
+		/// <summary>The first value a query returns, as text.</summary>
+		public string Scalar(string sql)
+		{
+			System.Data.DataTable table = Database.Query(sql);
+			return table.Rows.Count == 0 ? null : Converter.CastToString(table.Rows[0][0]);
+		}
+
 		private VisualApplet Top { get { return m_Stack.LastOrDefault(); } }
 
 		#region What the user does

@@ -1351,7 +1351,7 @@ namespace Welririx.Billing
                 }					
                 if (bIsDirectDebitRunSchedule || p_stDirectDebitRunTaskCondition.Status.ToUpper().Equals (Converter.CastToString (eDirectDebitRunTaskStatus.ACTIVE)))
                 {
-                    if (p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate!=NullDefault.DateTimeDefault)
+                    if (p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate==NullDefault.DateTimeDefault)
                     {
                         strDisplayMessage = "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + Converter.CastToString(p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt"));
                         if (!strUser.Equals(NullDefault.StringDefault))
