@@ -106,6 +106,8 @@ namespace Example
 			m_Host.Type("ebBillRun", "8");
 			Show("Mistake: a run is already scheduled for bill run 8 (Monthly, M1)", m_Host.Click("btnSaveTask"));
 
+			Show("A new task starts from the batch manager's commit number", m_Host.Open("Welririx.Billing.CreateDirectDebitRunTaskManagerApplet", "InitViewEx", "", "", ""));
+
 			Job("6. See a run in the infoviewer");
 			Show("Mistake: key 1", m_Host.Open("Welririx.Billing.DirectDebitRunInfoviewerApplet", "InitView", 1));
 			m_Host.Open("Welririx.Billing.DirectDebitRunInfoviewerApplet", "InitView", 2);

@@ -38,7 +38,6 @@ namespace Welririx.Core
 
 		public bool IsSuccess { get { return !m_bFailed; } }
 		public bool IsNoDataFound { get; private set; }
-		public ResultSeverity Severity { get { return m_Severity; } }
 		public IList<string> Messages { get { return m_Messages; } }
 
 		public static Result operator +(Result a, Result b)
@@ -60,8 +59,7 @@ namespace Welririx.Core
 	/// <summary>An exception that carries a failed result.</summary>
 	public class ResultException : Exception
 	{
-		public ResultException(Result result) : base(result.ToString()) { Result = result; }
-		public Result Result { get; private set; }
+		public ResultException(Result result) : base(result.ToString()) { }
 	}
 
 	/// <summary>Conversions that treat null and DBNull as the null defaults.</summary>

@@ -12,14 +12,13 @@ using Welririx.Core.Data.Paging;
 
 namespace Welririx.Core.Data
 {
-	public enum ComparisonOperator { Equals, NotEquals, GreaterThan, LessThan, GreaterThanOrEqual, LessThanOrEqual }
+	public enum ComparisonOperator { Equals, GreaterThan }
 
 	public enum OrderByDirection { Ascending, Descending }
 
 	/// <summary>A condition on a column named by its common id ("Table.Column").</summary>
 	public class IDOperativeByCommonID
 	{
-		private static readonly string[] m_Sql = { "=", "<>", ">", "<", ">=", "<=" };
 
 		public IDOperativeByCommonID(string productFamily, string commonId, ComparisonOperator op, object value)
 		{
@@ -38,9 +37,9 @@ namespace Welririx.Core.Data
 			if (list != null)
 			{
 				string names = string.Join(",", list.Cast<object>().Select(v => Database.Arg(args, v)));
-				return CommonID + (Operator == ComparisonOperator.NotEquals ? " NOT IN (" : " IN (") + names + ")";
+				return CommonID + " IN (" + names + ")";
 			}
-			return CommonID + " " + m_Sql[(int)Operator] + " " + Database.Arg(args, Value);
+			return CommonID + (Operator == ComparisonOperator.Equals ? " = " : " > ") + Database.Arg(args, Value);
 		}
 	}
 

@@ -30,6 +30,20 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
+		public void NewTaskStartsFromTheBatchManagersCommitNumber()
+		{
+			Assert.Contains("ebCommitInterval: 50", Host.Open(TaskApplet, "InitViewEx", "", "", ""));
+			Host.Type("ebBillRun", "6");
+
+			Host.Click("btnSaveTask");
+
+			string xml = Host.Property("TaskConfig");
+			Assert.Contains("<BillRunKey>6</BillRunKey>", xml);
+			Assert.Contains("<CommitInterval>50</CommitInterval>", xml);
+			Assert.Contains("<Status>active</Status>", xml);
+		}
+
+		[Fact]
 		public void TaskScreenRefusesUnknownFields()
 		{
 			Host.Open(TaskApplet, "InitViewEx", "", "", Condition);

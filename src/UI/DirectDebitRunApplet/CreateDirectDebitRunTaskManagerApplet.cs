@@ -143,6 +143,11 @@ namespace Welririx.Billing
                     reader = new StringReader(value);
                     m_DirectDebitRunConfig = (DirectDebitRunTaskCondition)serializer.Deserialize(reader);
                 }
+                else
+                {
+                    m_DirectDebitRunConfig = new DirectDebitRunTaskCondition();
+                    SetDirectDebitRunTaskCondition();
+                }
                 SaveStateValue(m_SVDIRECTDEBITRUNTASKCONDITION, m_DirectDebitRunConfig);
             }
         }
