@@ -44,6 +44,11 @@ namespace Example
 			m_Host.SelectRow("gdBillRun", 1);
 			Show("Lookup: the bill run picked in the bill run popup", m_Host.Click("SearchSelectButton"));
 
+			m_Host.Open("Welririx.Billing.CreateDirectDebitRunTaskManagerApplet", "InitViewEx", "", "", "");
+			Show("Task screen: the bill type popup", m_Host.Click("ebBillType"));
+			m_Host.SelectRow("gdBillType", 0);
+			Show("The selected bill type lands in the task's bill type field", m_Host.Click("SearchSelectButton"));
+
 			Job("3. Create a direct debit run");
 			Show("The create screen", m_Host.Open("Welririx.Billing.CreateDirectDebitRunApplet", "InitView"));
 			Show("Mistake: Generate with nothing entered", m_Host.Click("btnGenerate"));

@@ -357,10 +357,10 @@ namespace Welririx.UI.Web
 
 		#region Controls and their values
 
-		/// <summary>A control id from a decorated client id: the part after the last separator.</summary>
+		/// <summary>A control id from a decorated client id (the part after the last separator), or one that contains it.</summary>
 		internal static string Resolve(Control root, string name, bool containing)
 		{
-			string id = name.Substring(name.LastIndexOf('_') + 1);
+			string id = IdOf(name);
 			if (containing && root != null && Find(root, id) == null)
 			{
 				Control match = All<Control>(root).FirstOrDefault(c => c.ID != null && c.ID.Contains(id));
@@ -372,9 +372,11 @@ namespace Welririx.UI.Web
 		internal static Control Find(Control root, string name)
 		{
 			if (root == null) return null;
-			string id = name.Substring(name.LastIndexOf('_') + 1);
+			string id = IdOf(name);
 			return All<Control>(root).FirstOrDefault(c => c.ID == id);
 		}
+
+		private static string IdOf(string name) { return name.Substring(name.LastIndexOf('_') + 1); }
 
 		internal static IEnumerable<T> All<T>(Control root) where T : Control
 		{

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Data;
 using System.Linq;
 using System.Web.UI;
 using Welririx.Core;

@@ -8,7 +8,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Mono.Data.Sqlite;
-using Welririx.Core.Data.Paging;
 
 namespace Welririx.Core.Data
 {
