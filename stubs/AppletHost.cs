@@ -75,8 +75,7 @@ namespace Welririx.UI.Web
 			return Do(applet, null);
 		}
 
-		public string Screen() { return Do(Top, null); }
-
+		/// <summary>Types a value into a control of the applet on top.</summary>
 		public void Type(string controlId, object value) { Top.Values[Resolve(null, controlId, false)] = value; }
 
 		/// <summary>Clicks a button, a tab or an edit box's popup button.</summary>
