@@ -58,34 +58,44 @@ namespace Example
 			m_Host.Click("ebBillType");
 			m_Host.SelectRow("gdBillType", 2);
 			m_Host.Click("SearchSelectButton");
-			Show("Mistake: the inactive bill type Legacy picked in the popup", m_Host.Click("btnGenerate"));
+			Show("Mistake: the inactive bill type Legacy picked in the popup, shown in its field", m_Host.Click("btnGenerate"));
+			m_Host.Open("Welririx.Billing.CreateDirectDebitRunApplet", "InitView");
+			m_Host.Type("ebBillType", "Quarterly");
+			m_Host.Type("ebBillingCycle", "Q1");
+			m_Host.Type("ebExtractDate", "2026-11-30");
+			Show("Process at the start date time: the start date time box is enabled", m_Host.Type("rbProcessingMethod", "1"));
+			m_Host.Type("ebDirectDebitRunStartDateTime", "2026-12-20 07:30");
+			Show("Generate a run of the typed bill type Quarterly and cycle Q1, through 2026-11-30, at 2026-12-20 07:30", m_Host.Click("btnGenerate"));
+			Console.WriteLine("Stored run 4 (bills, bill type, cycle, extract date, start; schedule start): " + m_Host.Scalar("SELECT NumberOfBills || ', ' || BillTypeKey || ', ' || CycleCode || ', ' "
+				+ "|| ExtractThroughDate || ', ' || StartDateTime || '; ' || StartingDate FROM DirectDebitRun JOIN BatchSchedule USING (ScheduleKey) WHERE DirectDebitRunKey = 4"));
 			Show("Create screen: the bill run popup", m_Host.Open("Welririx.Billing.CreateDirectDebitRunApplet", "InitView") + m_Host.Click("ebBillRun"));
 			m_Host.SelectRow("gdBillRun", 0);
 			Show("The picked bill run lands in the bill run field", m_Host.Click("SearchSelectButton"));
 			m_Host.Type("chkGenerateFile", true);
 			Show("Generate the run for bill run 5, now", m_Host.Click("btnGenerate"));
+			Console.WriteLine("Bills of run 5: " + m_Host.Scalar("SELECT GROUP_CONCAT(BillKey) FROM Bill WHERE DirectDebitRunKey = 5"));
 
 			Job("4. Follow the run to its end");
 			Show("Refresh: queued with the batch manager", m_Host.Click("btnRefresh"));
-			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 2 WHERE ScheduleKey = 4");
-			Condition(4, 4, "RUNNING", 0, 0);
+			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 2 WHERE ScheduleKey = 5");
+			Condition(5, 5, "RUNNING", 0, 0);
 			Show("Refresh: the batch manager started it", m_Host.Click("btnRefresh"));
-			Condition(4, 4, "RUNNING", 2, 1);
+			Condition(5, 5, "RUNNING", 2, 1);
 			Show("Refresh: two bills done", m_Host.Click("btnRefresh"));
-			Condition(4, 4, "CREATEACH", 4, 3);
+			Condition(5, 5, "CREATEACH", 4, 3);
 			Show("Refresh: making the ACH file", m_Host.Click("btnRefresh"));
-			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 0, LastInvocationStatus = 1 WHERE ScheduleKey = 4;"
-				+ "INSERT INTO DirectDebitRunActivity (DirectDebitRunKey, ActivityType, StartDateTime, StopDateTime) SELECT 4, 2, StartDateTime, datetime(StartDateTime, '+75 minutes') FROM DirectDebitRun WHERE DirectDebitRunKey = 4");
-			Condition(4, 4, "COMPLETE", 4, 3);
+			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 0, LastInvocationStatus = 1 WHERE ScheduleKey = 5;"
+				+ "INSERT INTO DirectDebitRunActivity (DirectDebitRunKey, ActivityType, StartDateTime, StopDateTime) SELECT 5, 2, StartDateTime, datetime(StartDateTime, '+75 minutes') FROM DirectDebitRun WHERE DirectDebitRunKey = 5");
+			Condition(5, 5, "COMPLETE", 4, 3);
 			Show("Refresh: finished, the summary", m_Host.Click("btnRefresh"));
-			Show("The infoviewer button opens the run", m_Host.Click("btnInfoviewer") + m_Host.Click("tbpStatus"));
+			Show("The infoviewer button opens the run", m_Host.Click("btnInfoviewer"));
 			m_Host.Open("Welririx.Billing.CreateDirectDebitRunApplet", "InitView");
 			m_Host.Type("ebBillRun", "9");
 			m_Host.Click("btnGenerate");
-			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 2 WHERE ScheduleKey = 5");
-			Condition(5, 5, "RUNNING", 0, 0);
+			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 2 WHERE ScheduleKey = 6");
+			Condition(6, 6, "RUNNING", 0, 0);
 			Show("Cancel halts a running run", m_Host.Click("btnCancel") + m_Host.Click("btnRefresh"));
-			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 0, LastInvocationStatus = 5 WHERE ScheduleKey = 5");
+			m_Host.Sql("UPDATE BatchSchedule SET TaskStatus = 0, LastInvocationStatus = 5 WHERE ScheduleKey = 6");
 			Show("Halted: the summary", m_Host.Click("btnRefresh"));
 			Show("Add another: a blank create screen", m_Host.Click("btnAddAnother"));
 
@@ -115,8 +125,7 @@ namespace Example
 
 			Job("6. See a run in the infoviewer");
 			Show("Mistake: key 1", m_Host.Open("Welririx.Billing.DirectDebitRunInfoviewerApplet", "InitView", 1));
-			m_Host.Open("Welririx.Billing.DirectDebitRunInfoviewerApplet", "InitView", 2);
-			Show("Run 2, Status tab", m_Host.Click("tbpStatus"));
+			Show("Run 2 opens on its Status tab", m_Host.Open("Welririx.Billing.DirectDebitRunInfoviewerApplet", "InitView", 2));
 
 			Job("7. Go through the run's results");
 			Show("Payment Batches", m_Host.Click("tbpPaymentBatches"));

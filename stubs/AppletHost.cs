@@ -30,6 +30,8 @@ namespace Welririx.UI.Web
 		private readonly Dictionary<VisualApplet, EventDelegate> m_Callbacks = new Dictionary<VisualApplet, EventDelegate>();
 		private readonly Queue<KeyValuePair<VisualApplet, Func<Result>>> m_Actions = new Queue<KeyValuePair<VisualApplet, Func<Result>>>();
 		private readonly List<string> m_Messages = new List<string>();
+		/// <summary>The change handlers of the lists of the screen shown, by control id.</summary>
+		private readonly Dictionary<string, string> m_Changes = new Dictionary<string, string>();
 		private VisualApplet m_Target;
 		private Func<Result> m_Action;
 		private string m_sScreen;
@@ -75,8 +77,13 @@ namespace Welririx.UI.Web
 			return Do(applet, null);
 		}
 
-		/// <summary>Types a value into a control of the applet on top.</summary>
-		public void Type(string controlId, object value) { Top.Values[Resolve(null, controlId, false)] = value; }
+		/// <summary>Types a value into a control of the applet on top; a list that names a handler calls it, as its change would.</summary>
+		public string Type(string controlId, object value)
+		{
+			string id = Resolve(null, controlId, false), handler;
+			Top.Values[id] = value;
+			return m_Changes.TryGetValue(id, out handler) ? Do(Top, () => Call(Top, handler)) : null;
+		}
 
 		/// <summary>Clicks a button, a tab or an edit box's popup button.</summary>
 		public string Click(string controlId)
@@ -87,14 +94,16 @@ namespace Welririx.UI.Web
 				Control control = Find(applet.LivePage, controlId);
 				if (control == null) return new Result(this, 1, ResultSeverity.Error, "No control " + controlId + " on the screen.");
 				applet.VContext.SourceID = control.ClientID;
-				if (control is TabPage)
-				{
-					applet.VContext.SourceID = control.Parent.ClientID;
-					return Call(applet, ((TabPage)control).Handler, control.ID);
-				}
+				if (control is TabPage) return ClickTab(applet, (TabPage)control);
 				string handler = control is EditBox ? ((EditBox)control).PopupHandler : ((Controls.Button)control).Handler;
 				return handler == "Select" ? CloseChild(applet) : Call(applet, handler);
 			});
+		}
+
+		private static Result ClickTab(VisualApplet applet, TabPage tab)
+		{
+			applet.VContext.SourceID = tab.Parent.ClientID;
+			return Call(applet, tab.Handler, tab.ID);
 		}
 
 		public string SelectRow(string gridId, int row)
@@ -206,6 +215,7 @@ namespace Welririx.UI.Web
 			m_Target = applet;
 			m_Action = action;
 			m_sScreen = "";
+			m_Changes.Clear();
 			ViewRequest request = new ViewRequest(applet.ViewUrl.TrimStart('/'));
 			HttpRuntime.ProcessRequest(request);
 			request.Done.WaitOne();
@@ -252,10 +262,21 @@ namespace Welririx.UI.Web
 			applet.LivePage = page;
 			foreach (KeyValuePair<string, string> view in applet.SubViews.ToList()) LoadInto(page, view.Key, view.Value);
 			foreach (Control control in All<Control>(page).Where(c => c.ID != null && applet.Visible.ContainsKey(c.ID))) control.Visible = applet.Visible[control.ID];
+			foreach (EditBox box in All<EditBox>(page).Where(b => b.DataField != null && applet.Values.ContainsKey(b.ID)).ToList())
+			{
+				// What the user typed into a bound box goes into its property, by the box's data type.
+				object target = applet.CompList.GetByID(box.DataMember), value = GetValue(applet, box.ID, false);
+				PropertyInfo property = GridState.PropertyOf(ref target, box.DataField);
+				property.SetValue(target, "".Equals(value) ? Empty(property.PropertyType) : Convert.ChangeType(value, property.PropertyType), null);
+				applet.Values.Remove(box.ID);
+			}
 			if (!applet.ViewShown)
 			{
 				applet.ViewShown = true;
 				Record(applet.InitialLoad());
+				// A tab pane shows its first tab when the window opens.
+				TabPage first = All<TabPane>(page).Select(p => p.Controls.OfType<TabPage>().FirstOrDefault()).FirstOrDefault();
+				if (first != null) Record(ClickTab(applet, first));
 			}
 			Func<Result> action = m_Action;
 			m_Action = null;
@@ -303,7 +324,17 @@ namespace Welririx.UI.Web
 				if (applet.Enabled.TryGetValue(control.ID, out enabled) && control is WebControl) ((WebControl)control).Enabled = enabled;
 				if (control is TabPage && activeTab != control.ID) control.Visible = false;
 				if (control is Grid) StateOf(applet, (Grid)control).Fill();
-				if (control is EditBox && !applet.Values.ContainsKey(control.ID) && ((EditBox)control).Text.Length > 0) applet.Values[control.ID] = ((EditBox)control).Text;
+				if (control is Controls.RadioButtonList && ((Controls.RadioButtonList)control).Handler != null) m_Changes[control.ID] = ((Controls.RadioButtonList)control).Handler;
+				EditBox box = control as EditBox;
+				if (box == null || applet.Values.ContainsKey(box.ID)) continue;
+				if (box.DataField != null)
+				{
+					object target = applet.CompList.GetByID(box.DataMember);
+					PropertyInfo property = target == null ? null : GridState.PropertyOf(ref target, box.DataField);
+					object bound = property == null ? null : property.GetValue(target, null);
+					box.Text = bound == null || bound.Equals(Empty(bound.GetType())) ? "" : Text(box, bound);
+				}
+				else if (box.Text.Length > 0) applet.Values[box.ID] = box.Text;
 			}
 		}
 
@@ -346,6 +377,9 @@ namespace Welririx.UI.Web
 			EditBox box = control as EditBox;
 			return ((DateTime)value).ToString(box != null && box.DataType == "Date" ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm");
 		}
+
+		/// <summary>The value of a type that stands for none: "", 0, the least date.</summary>
+		private static object Empty(Type type) { return type == typeof(string) ? "" : Activator.CreateInstance(type); }
 
 		private static string Clean(string html)
 		{

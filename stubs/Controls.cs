@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Welririx.Core;
@@ -55,12 +56,17 @@ namespace Welririx.UI.Web.Controls
 
 	public class DropDownBox : DropDownList { }
 
-	/// <summary>A text box; DataType "DateTime" or "Integer" types its value, CommonID makes it a search criterion.</summary>
+	/// <summary>
+	/// A text box; DataType "DateTime" or "Integer" types its value, CommonID makes it a search criterion,
+	/// DataMember (a component list id) and DataField (a property path) bind it to a component.
+	/// </summary>
 	public class EditBox : TextBox
 	{
 		public bool Required { get; set; }
 		public string DataType { get; set; }
 		public string CommonID { get; set; }
+		public string DataMember { get; set; }
+		public string DataField { get; set; }
 		/// <summary>In a search range: the upper or lower bound.</summary>
 		public bool Upper { get; set; }
 		public bool Lower { get; set; }
@@ -81,6 +87,12 @@ namespace Welririx.UI.Web.Controls
 		{
 			if (obj is Button) base.AddParsedSubObject(obj);
 		}
+	}
+
+	/// <summary>A radio button list; a change of it calls the applet handler it names.</summary>
+	public class RadioButtonList : System.Web.UI.WebControls.RadioButtonList
+	{
+		public string Handler { get; set; }
 	}
 
 	public class GroupArea : Panel
@@ -207,10 +219,21 @@ namespace Welririx.UI.Web.Controls
 				string name = new[] { column.ID, column.DataField, column.CommonID }.FirstOrDefault(n => n != null && row.Table.Columns.Contains(n));
 				return name == null ? null : row[name];
 			}
-			object value = item;
-			foreach (string part in (column.DataField ?? column.ID).Split('.'))
-				value = value == null ? null : value.GetType().GetProperty(part).GetValue(value, null);
-			return value;
+			PropertyInfo property = PropertyOf(ref item, column.DataField ?? column.ID);
+			return property == null ? null : property.GetValue(item, null);
+		}
+
+		/// <summary>The last property of a path ("BillType.BillType", interface members too), and the object that holds it.</summary>
+		internal static PropertyInfo PropertyOf(ref object target, string path)
+		{
+			PropertyInfo property = null;
+			foreach (string part in path.Split('.'))
+			{
+				if (property != null) target = property.GetValue(target, null);
+				if (target == null) return null;
+				property = target.GetType().GetProperty(part) ?? (property != null ? property.PropertyType : target.GetType()).GetProperty(part);
+			}
+			return property;
 		}
 	}
 

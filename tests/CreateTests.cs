@@ -21,14 +21,18 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
-		public void GenerateAtAStartDateTimeLeavesTheRunOnTheCalendar()
+		public void GenerateAtAStartDateTimeLeavesTheRunOfTheTypedCriteriaOnTheCalendar()
 		{
 			Host.Open(CreateApplet, "InitView");
-			Host.Type("ebBillRun", "5");
-			Host.Type("rbProcessingMethod", "1");
+			Host.Type("ebBillType", "monthly");
+			Host.Type("ebExtractDate", "2026-11-29");
+			Assert.Contains("ebDirectDebitRunStartDateTime: \n", Host.Type("rbProcessingMethod", "1"));
+			Host.Type("ebDirectDebitRunStartDateTime", "2026-12-20 07:30");
 
-			Assert.Contains("successfully scheduled", Host.Click("btnGenerate"));
-			Assert.Equal("0|0", Host.Scalar("SELECT Queued || '|' || ScheduleStatus FROM BatchSchedule JOIN DirectDebitRun USING (ScheduleKey) WHERE DirectDebitRunKey = " + LastRunKey));
+			Assert.Contains("successfully scheduled for 12/20/2026 7:30:00 AM", Host.Click("btnGenerate"));
+			Assert.Equal("0|0|2026-12-20 07:30:00|2026-11-29 23:59:59|2", Host.Scalar("SELECT Queued || '|' || ScheduleStatus || '|' || StartingDate || '|' || ExtractThroughDate || '|' || BillTypeKey "
+				+ "FROM BatchSchedule JOIN DirectDebitRun USING (ScheduleKey) WHERE DirectDebitRunKey = " + LastRunKey));
+			Assert.Equal("102", Host.Scalar("SELECT GROUP_CONCAT(BillKey) FROM Bill WHERE DirectDebitRunKey = " + LastRunKey));
 		}
 
 		[Fact]
@@ -38,6 +42,9 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("Enter a bill run, a bill type or a billing cycle.", screen);
 			Assert.Contains("Button Generate\n", screen);
 			Assert.Contains("The bill run does not exist.", Create("999"));
+			Host.Type("ebBillRun", "");
+			Host.Type("ebBillType", "Weekly");
+			Assert.Contains("The bill type does not exist or is not active.", Host.Click("btnGenerate"));
 			Assert.Equal("3", Host.Scalar("SELECT COUNT(*) FROM DirectDebitRun"));
 
 			Create("5");

@@ -9,8 +9,7 @@ namespace Welririx.Billing.Tests
 
 		private string Status(int run)
 		{
-			Host.Open(InfoviewerApplet, "InitView", run);
-			return Host.Click("tbpStatus");
+			return Host.Open(InfoviewerApplet, "InitView", run);
 		}
 
 		[Fact]
@@ -23,6 +22,7 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("lblPayment: $300.00", screen);
 			Assert.Contains("lblServer: Server: BATCH01", screen);
 			Assert.Contains("lblFile: File: DD2.ach", screen);
+			Assert.Contains("ebBillRun: 6\nebBillType: Quarterly\nebCycle: Q1\n", screen);
 			Assert.Contains("srExtractDateFrom: 10/31/2026 11:59:59 PM", screen);
 			Assert.Contains("Started on 11/2/2026 at 09:00 AM by Pat Smith", screen);
 			Assert.Contains("Direct Debit Bills", screen);

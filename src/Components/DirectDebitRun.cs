@@ -57,13 +57,20 @@ namespace Welririx.Billing
 
 		#region Load and Save
 		/// <summary>
-		/// Loads the run by its key; a new run (key 0 or 1) loads its bill run instead, taking the
-		/// bill type and billing cycle from it where none is set.
+		/// Loads the run by its key; a new run (key 0 or 1) finds its bill type by name and loads its bill
+		/// run instead, taking the bill type and billing cycle from it where none is given.
 		/// </summary>
 		public Result LoadByKey()
 		{
 			Result result = Result.Success;
 
+			// A new run's bill type is given by its name: the one picked in the popup or typed.
+			string sBillType = Converter.CastToString(((IBillType)m_BillType).BillType).Trim();
+			if (DirectDebitRunKey <= 1)
+			{
+				DataTable types = Database.Query("SELECT BillTypeKey FROM BillType WHERE BillTypeKey > 1 AND UPPER(BillType) = UPPER(@p0)", sBillType);
+				m_BillType.BillTypeKey = types.Rows.Count > 0 ? Converter.CastToInt(types.Rows[0][0]) : NullDefault.IntDefault;
+			}
 			if (DirectDebitRunKey > 1)
 			{
 				DataTable table = Database.Query("SELECT * FROM DirectDebitRun WHERE DirectDebitRunKey = @p0", DirectDebitRunKey);
@@ -73,7 +80,8 @@ namespace Welririx.Billing
 					return Result.NoDataFound;
 				}
 				DataRow row = table.Rows[0];
-				m_BillRun.BillRunKey = Converter.CastToInt(row["BillRunKey"]);
+				int iBillRunKey = Converter.CastToInt(row["BillRunKey"]);
+				m_BillRun.BillRunKey = iBillRunKey > 1 ? iBillRunKey : NullDefault.IntDefault;
 				m_bBillRunFound = m_BillRun.BillRunKey > 1 && m_BillRun.LoadByKey().IsSuccess;
 				m_BillType.BillTypeKey = Converter.CastToInt(row["BillTypeKey"]);
 				if (m_BillType.BillTypeKey > 1)
@@ -98,7 +106,7 @@ namespace Welririx.Billing
 			{
 				result += m_BillRun.LoadByKey();
 				m_bBillRunFound = !result.IsNoDataFound;
-				if (m_bBillRunFound && m_BillType.BillTypeKey <= 1)
+				if (m_bBillRunFound && sBillType.Length == 0)
 				{
 					m_BillType.BillTypeKey = m_BillRun.BillTypeKey;
 					result += m_BillType.LoadByKey();
@@ -150,10 +158,10 @@ namespace Welririx.Billing
 			return SaveForNextRun();
 		}
 
-		/// <summary>The extract-through date: the end of the bill run's day, or of today without one.</summary>
+		/// <summary>The extract-through date: the end of the day given, else of the bill run's day, else of today.</summary>
 		public Result SetExtractThroughDate()
 		{
-			DateTime dtBasis = m_bBillRunFound ? m_BillRun.RunDate : ServerApplication.GetDateNow();
+			DateTime dtBasis = ExtractThroughDate != NullDefault.DateTimeDefault ? ExtractThroughDate : m_bBillRunFound ? m_BillRun.RunDate : ServerApplication.GetDateNow();
 			ExtractThroughDate = dtBasis.Date.AddDays(1).AddSeconds(-1);
 			return Result.Success;
 		}
@@ -165,7 +173,7 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
-			p_bIsValid = true;
+			p_bIsValid = Converter.CastToString(((IBillType)m_BillType).BillType).Trim().Length == 0;
 			if (m_BillType.BillTypeKey > 1)
 			{
 				DataTable table = Database.Query("SELECT Status FROM BillType WHERE BillTypeKey = @p0", m_BillType.BillTypeKey);
@@ -242,6 +250,11 @@ namespace Welririx.Billing
 			PreNoteBankAccountCount = Converter.CastToInt(Database.Query("SELECT COUNT(DISTINCT IdentityBanking.IdentityBankingKey) FROM Bill JOIN Account ON Account.AccountKey = Bill.AccountKey " +
 				"JOIN IdentityBanking ON IdentityBanking.IdentityKey = Account.IdentityKey WHERE IdentityBanking.PrenoteDirectDebitRunKey IS NULL AND " + sBills, args.ToArray()).Rows[0][0]);
 			ACHOutputDirectory = CreateACHFile ? Converter.CastToString(p_htConfig["ACHOutputDirectory"]) : NullDefault.StringDefault;
+			// A run processed at its start date time keeps the start given; one processed now starts now.
+			if (m_Schedule.ScheduleStatus != BatchScheduleStatus.Inactive && m_Schedule.TimeSchedule.StartingDate != NullDefault.DateTimeDefault)
+			{
+				StartDateTime = m_Schedule.TimeSchedule.StartingDate;
+			}
 
 			DirectDebitRunKey = Database.Execute("INSERT INTO DirectDebitRun (BillRunKey, BillTypeKey, CycleCode, ExtractThroughDate, StartDateTime, CreateACHFile, IsReRun, " +
 				"NumberOfBills, NumberOfAccounts, PreNoteBankAccountCount, ACHEntryCount, ACHEntryAmount, ACHOutputDirectory, ACHFileName) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,0,@p6,@p7,@p8,@p7,@p9,@p10,'')",

@@ -12,9 +12,9 @@
     <wx:TextTemplate ID="ttFile" runat="server" Visible="false"><wx:Label ID="lblFile" runat="server" /></wx:TextTemplate>
   </wx:GroupArea>
   <wx:GroupArea ID="gaDirectDebitRunParameters" runat="server">
-    <wx:EditBox ID="ebBillRun" runat="server" />
-    <wx:EditBox ID="ebBillType" runat="server" />
-    <wx:EditBox ID="ebCycle" runat="server" />
+    <wx:EditBox ID="ebBillRun" runat="server" DataMember="DirectDebitRun" DataField="BillRun.BillRunKey" />
+    <wx:EditBox ID="ebBillType" runat="server" DataMember="DirectDebitRun" DataField="BillType.BillType" />
+    <wx:EditBox ID="ebCycle" runat="server" DataMember="DirectDebitRun" DataField="BillingCycle.Code" />
     <wx:SearchRange ID="srExtractDateRange" runat="server">
       <wx:EditBox ID="srExtractDateFrom" runat="server" />
       <wx:EditBox ID="srExtractDateTo" runat="server" />
@@ -25,10 +25,10 @@
   <wx:GroupArea ID="gaDirectDebitRunActivity" runat="server">
     <wx:CheckBox ID="chkReRun" runat="server" Text="Run direct debit again" />
     <wx:CheckBox ID="chkRecreateACHFile" runat="server" Text="Recreate ACH file" />
-    <asp:RadioButtonList ID="rbProcessingMethod" runat="server">
+    <wx:RadioButtonList ID="rbProcessingMethod" runat="server" Handler="OnProcessingMethodChange">
       <asp:ListItem Value="0" Text="Process now" Selected="True" />
       <asp:ListItem Value="1" Text="Process at the start date time" />
-    </asp:RadioButtonList>
-    <wx:EditBox ID="ebDirectDebitRunStartDateTime" runat="server" DataType="DateTime" />
+    </wx:RadioButtonList>
+    <wx:EditBox ID="ebDirectDebitRunStartDateTime" runat="server" DataType="DateTime" Enabled="false" />
   </wx:GroupArea>
 </wx:GroupArea>
