@@ -330,7 +330,7 @@ namespace Welririx.UI.Web
 				if (box.DataField != null)
 				{
 					object target = applet.CompList.GetByID(box.DataMember);
-					PropertyInfo property = target == null ? null : GridState.PropertyOf(ref target, box.DataField);
+					PropertyInfo property = GridState.PropertyOf(ref target, box.DataField);
 					object bound = property == null ? null : property.GetValue(target, null);
 					box.Text = bound == null || bound.Equals(Empty(bound.GetType())) ? "" : Text(box, bound);
 				}

@@ -64,12 +64,14 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
-			// A new run's bill type is given by its name: the one picked in the popup or typed.
+			// A new run's bill type is given by its name (picked in the popup or typed); ValidateBillType
+			// refuses a name that is not an active bill type's.
 			string sBillType = Converter.CastToString(((IBillType)m_BillType).BillType).Trim();
 			if (DirectDebitRunKey <= 1)
 			{
-				DataTable types = Database.Query("SELECT BillTypeKey FROM BillType WHERE BillTypeKey > 1 AND UPPER(BillType) = UPPER(@p0)", sBillType);
-				m_BillType.BillTypeKey = types.Rows.Count > 0 ? Converter.CastToInt(types.Rows[0][0]) : NullDefault.IntDefault;
+				BillTypeCollection types = new BillTypeCollection();
+				types.LoadBillTypes(sBillType, "ACTIVE");
+				m_BillType.BillTypeKey = types.Count > 0 ? types[0].BillTypeKey : NullDefault.IntDefault;
 			}
 			if (DirectDebitRunKey > 1)
 			{
