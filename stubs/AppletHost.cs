@@ -168,7 +168,7 @@ namespace Welririx.UI.Web
 			GridState state = StateOf(child, All<Grid>(child.LivePage).First());
 			m_Stack.Remove(child);
 			EventDelegate callback = m_Callbacks[child];
-			if (callback != null && state.SelectedRows.Count > 0) m_Actions.Enqueue(new KeyValuePair<VisualApplet, Func<Result>>(Top, () => callback(state)));
+			if (callback != null) m_Actions.Enqueue(new KeyValuePair<VisualApplet, Func<Result>>(Top, () => callback(state)));
 			return Result.Success;
 		}
 

@@ -38,6 +38,12 @@ namespace Welririx.Billing.Tests
 		public void PopupPutsTheSelectedRowInTheFieldThatOpenedIt()
 		{
 			Host.Open(LookupApplet, "InitView");
+			Host.Type("ebDirectDebitRunKey", "2");
+			Host.Click("ebDirectDebitRunKey");
+			Assert.Contains("ebDirectDebitRunKey: 2", Host.Click("SearchSelectButton"));
+			Host.Click("ebBillRunKey");
+			Assert.Contains("ebBillRunKey: \n", Host.Click("SearchSelectButton"));
+
 			string popup = Host.Click("ebBillRunKey");
 			Assert.Contains("Grid gdBillRun: 3 rows", popup);
 			Assert.Contains("Button Select", popup);
@@ -53,6 +59,8 @@ namespace Welririx.Billing.Tests
 		public void BillTypePopupOnTheCreateScreenSetsTheBillTypeOfTheRun()
 		{
 			Host.Open(CreateApplet, "InitView");
+			Host.Click("ebBillRun");
+			Assert.Contains("ebBillRun: \n", Host.Click("SearchSelectButton"));
 			Host.Click("ebBillType");
 			Host.SelectRow("gdBillType", 2);
 			Host.Click("SearchSelectButton");

@@ -162,7 +162,7 @@ namespace Welririx.Billing
             if (p_objDirectDebitRun.Length > 0 && p_objDirectDebitRun[0] is GridState)
             {
                 var objGridState = p_objDirectDebitRun[0] as GridState;
-                if (objGridState != null)
+                if (objGridState != null && objGridState.SelectedRows.Count > 0)
                 {
                     var objDirectDebitRun = objGridState.SelectedRows[0];
                     int intDirectDebitRunKey = Converter.CastToInt(objDirectDebitRun.Cells["DirectDebitRun.DirectDebitRunKey"].Value);
@@ -216,7 +216,7 @@ namespace Welririx.Billing
             if (p_SelectedBillRunInfo != null && p_SelectedBillRunInfo.Length > 0)
             {
                 var objGridState = p_SelectedBillRunInfo[0] as GridState;
-                if (objGridState != null)
+                if (objGridState != null && objGridState.SelectedRows.Count > 0)
                 {
                     var objBillRun = objGridState.SelectedRows[0];
 
