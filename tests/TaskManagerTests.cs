@@ -65,6 +65,8 @@ namespace Welririx.Billing.Tests
 			Host.Type("ebBillingCycle", "");
 			Host.Type("ebBillRun", "");
 			Assert.Contains("Error: Enter a bill run, a bill type or a billing cycle.", Host.Click("btnSaveTask"));
+			Host.Type("ebBillType", "Quarterly");
+			Assert.Contains("Task condition saved.", Host.Click("btnSaveTask"));
 
 			Create("5");
 			Host.Open(TaskApplet, "InitViewEx", "", "", Condition);

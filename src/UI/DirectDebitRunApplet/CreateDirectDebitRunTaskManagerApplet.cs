@@ -896,7 +896,7 @@ namespace Welririx.Billing
 
 				// IF the user has populated anything on the applet 
 				if (directDebitRun.BillRun.BillRunKey > 1
-                    || directDebitRun.BillType.BillType != NullDefault.StringDefault
+                    || directDebitRun.BillType.BillTypeKey > 1
                     || directDebitRun.BillingCycle.Code != NullDefault.StringDefault)
 				{
 					// IF the showDateFields is true..
