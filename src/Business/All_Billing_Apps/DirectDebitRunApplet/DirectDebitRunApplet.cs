@@ -450,7 +450,7 @@ namespace Welririx.Billing
 
 					if ( result.IsSuccess )
 					{
-                        if (IsInstantProcessing)
+                        if (IsInstantProcessing && bAreInputsValid)
                         {
                             BatchManagerProxy.EnqueueWelririxBatchTask(objDirectDebitRun.Schedule);
                         }

@@ -825,9 +825,9 @@ namespace Welririx.Billing
 								if (int.Parse(GetControlValue(GetDecoratedName(m_PROCESSINGMETHODRADIO)).ToString()) == 0)
 								{
 									result += objDirectDebitRun.Update();					
-									BatchManagerProxy.EnqueueWelririxBatchTask(objDirectDebitRun.DirectDebitRunKey, objDirectDebitRun.Schedule);
 									if (result.IsSuccess)
 									{
+										BatchManagerProxy.EnqueueWelririxBatchTask(objDirectDebitRun.DirectDebitRunKey, objDirectDebitRun.Schedule);
 										// Set Textbox loaded with execution date and time
 										SetControlValueContaining(m_STARTDATETIMEEditBox,objDirectDebitRun.Schedule.TimeSchedule.StartingDate);
 										// Display message to user
