@@ -740,8 +740,8 @@ namespace Welririx.Billing
 
 				result += p_objDirectDebitRun.GetTotalTimeElapsed( ref dtCompletionTime, ref dMinutesTotal );
 
-				m_dHours = Math.Floor( dMinutesTotal / 60 );
-				m_dMinutes = Math.Ceiling( dMinutesTotal % 60 );
+				m_dHours = Math.Floor( Math.Ceiling( dMinutesTotal ) / 60 );
+				m_dMinutes = Math.Ceiling( dMinutesTotal ) % 60;
 
 				String sElapsedTime = m_dHours + @" Hours and " + m_dMinutes + @" Minutes";
 				this.SaveStateValue( m_SVELAPSEDTIME, sElapsedTime );
