@@ -257,6 +257,10 @@ namespace Welririx.Billing
 			{
 				StartDateTime = m_Schedule.TimeSchedule.StartingDate;
 			}
+			else if (StartDateTime == NullDefault.DateTimeDefault)
+			{
+				StartDateTime = ServerApplication.GetDateNow();
+			}
 
 			DirectDebitRunKey = Database.Execute("INSERT INTO DirectDebitRun (BillRunKey, BillTypeKey, CycleCode, ExtractThroughDate, StartDateTime, CreateACHFile, IsReRun, " +
 				"NumberOfBills, NumberOfAccounts, PreNoteBankAccountCount, ACHEntryCount, ACHEntryAmount, ACHOutputDirectory, ACHFileName) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,0,@p6,@p7,@p8,@p7,@p9,@p10,'')",
