@@ -11,7 +11,7 @@ namespace Welririx.Billing
 	/// <summary>
 	/// Summary page shown after a direct debit run.
 	/// </summary>
-	public partial class DirenctDebitRunSummary : Welririx.UI.Web.Controls.Page
+	public partial class DirectDebitRunSummary : Welririx.UI.Web.Controls.Page
 	{
 		#region Event Handlers
 

@@ -1,7 +1,7 @@
 namespace Welririx.Billing {
     
     
-    public partial class DirenctDebitRunSummary {
+    public partial class DirectDebitRunSummary {
         
         /// <summary>
         /// lblDirectDebitRun control.

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="Welririx.Billing.DirenctDebitRunSummary" %>
+<%@ Page Language="C#" Inherits="Welririx.Billing.DirectDebitRunSummary" %>
 <html><head><title>Direct Debit Run Summary</title></head><body><form runat="server">
 <wx:Label ID="lblDirectDebitRun" runat="server" Text="The direct debit run has finished." />
 <wx:TextTemplate ID="ttTotalTime" runat="server">
