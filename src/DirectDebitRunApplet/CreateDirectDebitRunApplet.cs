@@ -176,7 +176,7 @@ namespace Welririx.Billing
 
 				if ( sCurrentPage.Equals( m_Page ) )
 				{
-					UserControlContainer UCCProcess = FindControl( @"uccDirectDebitSchedule" ) as UserControlContainer;
+					UserControlContainer UCCProcess = FindControl( m_UCCSCHEDULE ) as UserControlContainer;
 
 					if ( UCCProcess != null )
 					{

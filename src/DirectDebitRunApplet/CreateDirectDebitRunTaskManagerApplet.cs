@@ -297,7 +297,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnedResult += new Result(this, 00, ResultSeverity.Error, "StateValue NOT FOUND in GetDirectDebitRunStateValue.");
+                returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "StateValue NOT FOUND in GetDirectDebitRunStateValue.");
             }
 
             p_objStateValue = returnedValue;
@@ -337,7 +337,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnedResult += new Result(this, 00, ResultSeverity.Error, "DirectDebitRunConfig is NULL in SetDirectDebitTaskCondition().");
+                returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "DirectDebitRunConfig is NULL in SetDirectDebitTaskCondition().");
             }
             return returnedResult;
         }
@@ -367,13 +367,13 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        returnedResult += new Result(this, 00, ResultSeverity.Error, "DirectDebit Interval is NULL in GetDirectDebitRunTaskServerDetail.");
+                        returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "DirectDebit Interval is NULL in GetDirectDebitRunTaskServerDetail.");
                     }
                 }
             }
             else
             {
-                returnedResult += new Result(this, 00, ResultSeverity.Error, "DirectDebitRun is NULL in GetDirectDebitRunTaskServerDetail.");
+                returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "DirectDebitRun is NULL in GetDirectDebitRunTaskServerDetail.");
             }
             return returnedResult;
         }
@@ -453,12 +453,12 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        returnedResult += new Result(this, 2, ResultSeverity.Error, "BillType LOAD FAILED in GetBillType.");
+                        returnedResult += new Result(this, AppletResultCodes.FAILEDLoad, ResultSeverity.Error, "BillType LOAD FAILED in GetBillType.");
                     }
                 }
                 else
                 {
-                    returnedResult += new Result(this, 0, ResultSeverity.Error, "BillType is NULL in GetBillType.");
+                    returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "BillType is NULL in GetBillType.");
                 }
             }
             p_sBillType = billType;
@@ -583,7 +583,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnedResult += new Result(this, 01, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
+                returnedResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
             }
             p_iControlValue = controlValue;
             return returnedResult;
@@ -607,7 +607,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnedResult += new Result(this, 01, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
+                returnedResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
             }
             p_sControlValue = strControlValue;
             return returnedResult;
@@ -631,7 +631,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnedResult += new Result(this, 01, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
+                returnedResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
             }
             p_bControlValue = blnControlValue;
             return returnedResult;
@@ -657,7 +657,7 @@ namespace Welririx.Billing
 			}
             else
             {
-                returnedResult += new Result(this, 01, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
+                returnedResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Control " + p_sControlID + " NOT FOUND in GetFormControlValue.");
             }
             p_dtControlValue = dtControlValue;
             return returnedResult;
@@ -701,18 +701,18 @@ namespace Welririx.Billing
                             }
                             else
                             {
-                                returnedResult += new Result(this, 00, ResultSeverity.Error, "BillType is NULL in ValidateBillType.");
+                                returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "BillType is NULL in ValidateBillType.");
                             }
                         }
                     }
                     else
                     {
-                        returnedResult += new Result(this, 2, ResultSeverity.Error, "BillTypes LOAD FAILED in ValidateBillType.");
+                        returnedResult += new Result(this, AppletResultCodes.FAILEDLoad, ResultSeverity.Error, "BillTypes LOAD FAILED in ValidateBillType.");
                     }
                 }
                 else
                 {
-                    returnedResult += new Result(this, 00, ResultSeverity.Error, "BillTypes is NULL in ValidateBillType.");
+                    returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "BillTypes is NULL in ValidateBillType.");
                 }
             }
             p_iBillTypeKey = billTypeKey;
@@ -744,12 +744,12 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        returnedResult += new Result(this, 2, ResultSeverity.Error, "BillingCyle LOAD FAILED in ValidateBillingCycle.");
+                        returnedResult += new Result(this, AppletResultCodes.FAILEDLoad, ResultSeverity.Error, "BillingCyle LOAD FAILED in ValidateBillingCycle.");
                     }
                 }
                 else
                 {
-                    returnedResult += new Result(this, 00, ResultSeverity.Error, "BillingCycle is NULL in ValidateBillingCycle.");
+                    returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "BillingCycle is NULL in ValidateBillingCycle.");
                 }
             }
             return returnedResult;
@@ -780,12 +780,12 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        returnedResult += new Result(this, 2, ResultSeverity.Error, "BillRun LOAD FAILED in ValidateBillRun.");
+                        returnedResult += new Result(this, AppletResultCodes.FAILEDLoad, ResultSeverity.Error, "BillRun LOAD FAILED in ValidateBillRun.");
                     }
                 }
                 else
                 {
-                    returnedResult += new Result(this, 00, ResultSeverity.Error, "BillRun is NULL in ValidateBillRun.");
+                    returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "BillRun is NULL in ValidateBillRun.");
                 }
             }
             return returnedResult;
@@ -972,7 +972,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    returnedResult += new Result(this, 00, ResultSeverity.Error, "GridState NOT FOUND in OnBillTypePopupClose.");
+                    returnedResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "GridState NOT FOUND in OnBillTypePopupClose.");
                 }
             }
 

@@ -132,7 +132,7 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        res += new Result(this, 1, ResultSeverity.Error, "NULL objBillType object in OnBillTypePopupClose().");
+                        res += new Result(this, ResultCodesApplet.NULLObject, ResultSeverity.Error, "NULL objBillType object in OnBillTypePopupClose().");
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace Welririx.Billing
             }
             else
             {
-                r += new Result(this, 0, ResultSeverity.Error, "Navigation Bar control [SearchDefaultNavBar] could not be referenced in SetNavigationBarButtons().");
+                r += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Navigation Bar control [SearchDefaultNavBar] could not be referenced in SetNavigationBarButtons().");
             }
 
             return r;
