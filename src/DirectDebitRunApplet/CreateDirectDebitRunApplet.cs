@@ -139,7 +139,7 @@ namespace Welririx.Billing
             {
                 GridState selectedRows = p_SelectedBillRunInfo[0] as GridState;
 
-                if ((object)selectedRows != null && selectedRows.SelectedRows.Count > 0)
+                if (selectedRows != null && selectedRows.SelectedRows.Count > 0)
                 {
                     GridState.GridRow row = selectedRows.SelectedRows[0];
                     int p_BillRunKey = Converter.CastToInt(row.Cells["BillRun.BillRunKey"].Value);

@@ -694,7 +694,7 @@ namespace Welririx.Billing
                         }
                         else
                         {
-                            IBillType billType = (IBillType)billTypeCollection[0];
+                            IBillType billType = billTypeCollection[0];
                             if (billType != null)
                             {
                                 billTypeKey = billType.BillTypeKey;

@@ -180,22 +180,22 @@ namespace Welririx.Billing
                 IDirectDebitRun objDirectDebitRun = NewComponent(m_DIRECTDEBITRUNMoniker, CurrentUser) as IDirectDebitRun;
                 if (objDirectDebitRun != null)
                 {
-                    CompList.Add(objDirectDebitRun as IComponent, m_DIRECTDEBITRUN);
+                    CompList.Add(objDirectDebitRun, m_DIRECTDEBITRUN);
                 }
                 IPayment objPayment = NewComponent(m_PAYMENTMoniker, CurrentUser) as IPayment;
                 if (objPayment != null)
                 {
-                    CompList.Add(objPayment as IComponent, m_PAYMENT);
+                    CompList.Add(objPayment, m_PAYMENT);
                 }
                 IPaymentCollection objPCollection = NewComponent(m_PAYMENTCOLLECTIONMoniker, CurrentUser) as IPaymentCollection;
                 if (objPCollection != null)
                 {
-                    CompList.Add(objPCollection as IComponent, m_PAYMENTCOLLECTION);
+                    CompList.Add(objPCollection, m_PAYMENTCOLLECTION);
                 }
                 IBillCollection colBills = NewComponent(m_BILLSMoniker, CurrentUser) as IBillCollection;
                 if (colBills != null)
                 {
-                    CompList.Add(colBills as IComponent, m_BILLCOLLECTION);
+                    CompList.Add(colBills, m_BILLCOLLECTION);
                 }
             }
             return result;
@@ -274,7 +274,7 @@ namespace Welririx.Billing
 					else
 					{
 						// Supplied key is invalid.
-						result += new Result(this,(long)AppletResultCodes.INVALIDDIRECTDEBITRUNKey,ResultSeverity.Error,"Invalid DirectDebitRunKey in InitView().");
+						result += new Result(this,AppletResultCodes.INVALIDDIRECTDEBITRUNKey,ResultSeverity.Error,"Invalid DirectDebitRunKey in InitView().");
 					}
 				}
 				else
@@ -895,7 +895,7 @@ namespace Welririx.Billing
 					(iTotalNoOfExceptions != 1 ? "s" : ""));
 				if (result.IsSuccess)
 				{
-				 result += SetControlValue("lblPayment" , "&nbsp;&nbsp;" +Converter.CastToString(p_objDirectDebitRun.ACHEntryAmount.ToString("C")) +  " direct debit payment" + (iTotalNoOfExceptions != 1 ? "s" : ""));
+				 result += SetControlValue("lblPayment" , "&nbsp;&nbsp;" +p_objDirectDebitRun.ACHEntryAmount.ToString("C") +  " direct debit payment" + (iTotalNoOfExceptions != 1 ? "s" : ""));
 				}
             }
             if (result.IsSuccess && p_objDirectDebitRun.CreateACHFile)
@@ -1353,7 +1353,7 @@ namespace Welririx.Billing
                 {
                     if (p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate==NullDefault.DateTimeDefault)
                     {
-                        strDisplayMessage = "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + Converter.CastToString(p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt"));
+                        strDisplayMessage = "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt");
                         if (!strUser.Equals(NullDefault.StringDefault))
                         {
                             strDisplayMessage = strDisplayMessage + " by " + strUser;
@@ -1361,7 +1361,7 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        strDisplayMessage = "Scheduled on " + p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate.ToShortDateString() +  " at " + Converter.CastToString(p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate.ToString("hh:mm tt"));
+                        strDisplayMessage = "Scheduled on " + p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate.ToShortDateString() +  " at " + p_objDirectDebitRun.Schedule.TimeSchedule.StartingDate.ToString("hh:mm tt");
                         if (!strUser.Equals(NullDefault.StringDefault))
                         {
                             strDisplayMessage = strDisplayMessage + " by " + strUser;
@@ -1382,7 +1382,7 @@ namespace Welririx.Billing
                 else if (p_stDirectDebitRunTaskCondition.Status.ToUpper().Equals (Converter.CastToString(eDirectDebitRunTaskStatus.HALTING)))
                 {
                     strDisplayMessage = "Halted.  ";
-                    strDisplayMessage = strDisplayMessage + "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + Converter.CastToString(p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt"));
+                    strDisplayMessage = strDisplayMessage + "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt");
                     if (!strUser.Equals(NullDefault.StringDefault))
                     {
                         strDisplayMessage = strDisplayMessage + " by " + strUser;
@@ -1403,7 +1403,7 @@ namespace Welririx.Billing
                 else if (p_stDirectDebitRunTaskCondition.Status.ToUpper().Equals(Converter.CastToString(eDirectDebitRunTaskStatus.RUNNING)) || p_stDirectDebitRunTaskCondition.Status.ToUpper().Equals(Converter.CastToString(eDirectDebitRunTaskStatus.CREATEACH)))
                 {
                     strDisplayMessage = "Running.  ";
-                    strDisplayMessage = strDisplayMessage + "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + Converter.CastToString(p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt"));
+                    strDisplayMessage = strDisplayMessage + "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt");
                     if (!strUser.Equals(NullDefault.StringDefault))
                     {
                         strDisplayMessage = strDisplayMessage + " Run by " + strUser;
@@ -1417,7 +1417,7 @@ namespace Welririx.Billing
                 }
                 else if (p_stDirectDebitRunTaskCondition.Status.ToUpper().Equals (Converter.CastToString( eDirectDebitRunTaskStatus.COMPLETE)))
                 {
-                    strDisplayMessage = "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + Converter.CastToString(p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt"));
+                    strDisplayMessage = "Started on " + p_objDirectDebitRun.StartDateTime.ToShortDateString() + " at " + p_objDirectDebitRun.StartDateTime.ToString("hh:mm tt");
                     if (!strUser.Equals(NullDefault.StringDefault))
                     {
                         strDisplayMessage = strDisplayMessage + " by " + strUser;

@@ -245,7 +245,7 @@ namespace Welririx.Billing
             {
                 foreach (Button btn in barObject.Controls)
                 {
-                    if (btn.ID.ToString().Equals("SearchSelectButton"))
+                    if (btn.ID.Equals("SearchSelectButton"))
                     {
                         btn.Visible = false;
                     }
