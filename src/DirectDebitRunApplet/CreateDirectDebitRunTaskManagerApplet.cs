@@ -272,9 +272,7 @@ namespace Welririx.Billing
 
             if (ServerApplication.Strings != null)
             {
-                string appletName = NullDefault.StringDefault;
-                returnedResult += ServerApplication.Strings.LoadLocalString(ref appletName, this, p_sMsgID, new string[0]);
-                validationMessage = appletName;
+                returnedResult += ServerApplication.Strings.LoadLocalString(ref validationMessage, this, p_sMsgID, new string[0]);
             }
             return returnedResult;
         }
