@@ -125,8 +125,8 @@ namespace Welririx.Billing
 
             if (oBillRun != null)
             {
-                int accNo = Converter.CastToInt(oBillRun);
-                result += CallChildApplet(m_BILLRUNNUMBERPOPUPApplet, new EventDelegate(OnBillRunNumberPopupClosed), accNo);
+                int iBillRunKey = Converter.CastToInt(oBillRun);
+                result += CallChildApplet(m_BILLRUNNUMBERPOPUPApplet, new EventDelegate(OnBillRunNumberPopupClosed), iBillRunKey);
             }
             return result;
         }
@@ -142,8 +142,8 @@ namespace Welririx.Billing
                 if (selectedRows != null && selectedRows.SelectedRows.Count > 0)
                 {
                     GridState.GridRow row = selectedRows.SelectedRows[0];
-                    int p_BillRunKey = Converter.CastToInt(row.Cells["BillRun.BillRunKey"].Value);
-                    result = SetControlValue(this.VContext.SourceID, p_BillRunKey);
+                    int iBillRunKey = Converter.CastToInt(row.Cells["BillRun.BillRunKey"].Value);
+                    result = SetControlValue(this.VContext.SourceID, iBillRunKey);
                 }
             }
 
@@ -176,9 +176,9 @@ namespace Welririx.Billing
 
 				if ( sCurrentPage.Equals( m_Page ) )
 				{
-					UserControlContainer UCCProcess = FindControl( m_UCCSCHEDULE ) as UserControlContainer;
+					UserControlContainer uccSchedule = FindControl( m_UCCSCHEDULE ) as UserControlContainer;
 
-					if ( UCCProcess != null )
+					if ( uccSchedule != null )
 					{
 						result += SwapView( m_UCCSCHEDULE, this.PagePath + m_DIRECTDEBITRUNSCHEDULEUC );
 					}
@@ -421,7 +421,7 @@ namespace Welririx.Billing
 			bool bAreInputsValid = false;
 
 			IDirectDebitRun objDirectDebitRun = CompList.GetByID( m_DIRECTDEBITRUN ) as IDirectDebitRun;
-            bool IsInstantProcessing = false;
+            bool bIsInstantProcessing = false;
 			if ( objDirectDebitRun != null )
 			{
 				string sResultMsg = StringDefault;
@@ -438,7 +438,7 @@ namespace Welririx.Billing
 				result += objDirectDebitRun.GetBillingBatchManagerConfigInfo( m_TASKNAME_XMLNode, ref htConfigInfo );
 				if ( result.IsSuccess && htConfigInfo != null )
 				{
-                    if (IsInstantProcessing = (int.Parse(GetControlValue(GetDecoratedName(m_PROCESSMETHOD_ControlID)).ToString()) == 0))
+                    if (bIsInstantProcessing = (int.Parse(GetControlValue(GetDecoratedName(m_PROCESSMETHOD_ControlID)).ToString()) == 0))
                     {
                         objDirectDebitRun.Schedule.ScheduleStatus = BatchScheduleStatus.Inactive;
                     }
@@ -450,7 +450,7 @@ namespace Welririx.Billing
 
 					if ( result.IsSuccess )
 					{
-                        if (IsInstantProcessing && bAreInputsValid)
+                        if (bIsInstantProcessing && bAreInputsValid)
                         {
                             BatchManagerProxy.EnqueueWelririxBatchTask(objDirectDebitRun.Schedule);
                         }

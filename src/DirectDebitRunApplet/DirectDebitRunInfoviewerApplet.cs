@@ -964,7 +964,7 @@ namespace Welririx.Billing
         /// <example> Refer testcases </example>
         private int  GetBillsAverageBillsPerMinute(int p_iNumberOfBills, DateTime p_dtStartTime, DateTime p_dtStopTime)
         {
-            double dtTotalSeconds=NullDefault.DoubleDefault;
+            double dBillsPerMinute=NullDefault.DoubleDefault;
 
             // Time Difference
             TimeSpan dtTotalTime = new TimeSpan(p_dtStopTime.Ticks - p_dtStartTime.Ticks);
@@ -973,10 +973,10 @@ namespace Welririx.Billing
                 if(p_iNumberOfBills > 0 && dtTotalTime.TotalSeconds > 0)
                 {
                     // Average Bills Per Minute
-                    dtTotalSeconds = p_iNumberOfBills/dtTotalTime.TotalSeconds;
-                    dtTotalSeconds = dtTotalSeconds*60;
+                    dBillsPerMinute = p_iNumberOfBills/dtTotalTime.TotalSeconds;
+                    dBillsPerMinute = dBillsPerMinute*60;
                 }               
-            return Converter.CastToInt(dtTotalSeconds);
+            return Converter.CastToInt(dBillsPerMinute);
 
         }
             
@@ -1136,14 +1136,14 @@ namespace Welririx.Billing
 									result += SetControlValueContaining(GetDecoratedName(m_ACCOUNTSPROCESSEDLabel), cond.AccountsProcessed);
 									result += SetControlValueContaining(GetDecoratedName(m_TOTALACCOUNTSLabel), objDirectDebitRun.NumberOfAccounts);
 									result += SetControlValueContaining(GetDecoratedName(m_TOTALPRENOTEDACCOUNTSLabel), objDirectDebitRun.PreNoteBankAccountCount);
-									double iPercent = NullDefault.DoubleDefault;
+									double dPercent = NullDefault.DoubleDefault;
 									if (objDirectDebitRun.NumberOfBills > 0)
 									{
-										iPercent = ((double)cond.BillsProcessed / objDirectDebitRun.NumberOfBills) * 100;
+										dPercent = ((double)cond.BillsProcessed / objDirectDebitRun.NumberOfBills) * 100;
 									}
 									else if (objDirectDebitRun.NumberOfBills.Equals(NullDefault.IntDefault))
 									{
-										iPercent = 100;
+										dPercent = 100;
 									}
 									if (cond.Status.ToUpper().Equals(Converter.CastToString(eDirectDebitRunTaskStatus.CREATEACH)))
 									{
@@ -1151,7 +1151,7 @@ namespace Welririx.Billing
 									}
 									else
 									{
-										result += SetControlValueContaining(GetDecoratedName(m_PERCENTPROGRESSLabel), Math.Ceiling(iPercent) + " %");
+										result += SetControlValueContaining(GetDecoratedName(m_PERCENTPROGRESSLabel), Math.Ceiling(dPercent) + " %");
 									}
 								}
 								else
@@ -1212,52 +1212,52 @@ namespace Welririx.Billing
             }
             if (result.IsSuccess)
             {
-                string p_strDirectDebitRunActivity = NullDefault.StringDefault;
+                string strDirectDebitRunActivity = NullDefault.StringDefault;
                 bool bIsHit = false;
                 int iCount = NullDefault.IntDefault;
                 long lDirectDebitRunActivityTotalTime = 0;
                 p_objDynamicGUI.SetToDefaultParent();
-                foreach (IDirectDebitRunActivity dt in objDirectDebitRunActivities)
+                foreach (IDirectDebitRunActivity objActivity in objDirectDebitRunActivities)
                 {
                     iCount++;
                     int iXMargin = 180;
-                    switch (dt.ActivityType)
+                    switch (objActivity.ActivityType)
                     {
                         case DirectDebitRunActivityType.UnDefined:
                             iXMargin += 51;
-                            p_strDirectDebitRunActivity = NullDefault.StringDefault;
+                            strDirectDebitRunActivity = NullDefault.StringDefault;
                             break;
                         case DirectDebitRunActivityType.AchCreate:
                             {
                                 if (bIsHit)
                                 {
                                     iXMargin -= 55;
-                                    p_strDirectDebitRunActivity = "ReCreate ACH File";
+                                    strDirectDebitRunActivity = "ReCreate ACH File";
                                 }
                                 else
                                 {
                                     iXMargin -= 38;
-                                    p_strDirectDebitRunActivity = "Create ACH File";
+                                    strDirectDebitRunActivity = "Create ACH File";
                                     bIsHit = true;
                                 }
                                 break;
                             }
                         case DirectDebitRunActivityType.ReRun:
                             iXMargin -= 75;
-                            p_strDirectDebitRunActivity = "Run Direct Debit Again";
+                            strDirectDebitRunActivity = "Run Direct Debit Again";
                             break;
                         case DirectDebitRunActivityType.DirectDebitBills:
                             iXMargin -= 41;
-                            p_strDirectDebitRunActivity = "Direct Debit Bills";
+                            strDirectDebitRunActivity = "Direct Debit Bills";
                             break;
                         case DirectDebitRunActivityType.Initialize:
                             iXMargin += 5;
-                            p_strDirectDebitRunActivity = "Initialize";
+                            strDirectDebitRunActivity = "Initialize";
                             break;
                     }
-                    long dElapsedTicks = 0;
-                    UpdateTotalDirectDebitRunTime(dt.StartDateTime, dt.StopDateTime, out dElapsedTicks);
-                    if (result.IsSuccess && dElapsedTicks > 0 && dt.ActivityType != DirectDebitRunActivityType.Complete)
+                    long lElapsedTicks = 0;
+                    UpdateTotalDirectDebitRunTime(objActivity.StartDateTime, objActivity.StopDateTime, out lElapsedTicks);
+                    if (result.IsSuccess && lElapsedTicks > 0 && objActivity.ActivityType != DirectDebitRunActivityType.Complete)
                     {
                         p_objDynamicGUI.SetParent("gaDirectDebitRunAct");
                         result += p_objDynamicGUI.AddTextTemplate("ttDirectDebitRunActivity" + Converter.CastToString(iCount), "{0}{1}{2}", 580, true);
@@ -1265,21 +1265,21 @@ namespace Welririx.Billing
                         {
                             p_objDynamicGUI.SetParent("ttDirectDebitRunActivity" + Converter.CastToString(iCount));
                         }
-                        result += p_objDynamicGUI.AddLabel("lblDirectDebitRunActivity" + Converter.CastToString(iCount) + "Label", p_strDirectDebitRunActivity, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, "Time taken to " + p_strDirectDebitRunActivity, true);
+                        result += p_objDynamicGUI.AddLabel("lblDirectDebitRunActivity" + Converter.CastToString(iCount) + "Label", strDirectDebitRunActivity, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, "Time taken to " + strDirectDebitRunActivity, true);
                         if (result.IsSuccess)
                         {	// Create the line seperator
                             result += p_objDynamicGUI.AddLabel("lblDirectDebitRunActivitySpace" + Converter.CastToString(iCount), NullDefault.StringDefault, NullDefault.StringDefault, false, DynamicGUI.ControlAlignment.Right, false, iXMargin, NullDefault.StringDefault);
-                            string strElapsedTime = GetDirectDebitRunActivityTime(dt.StartDateTime, dt.StopDateTime);
+                            string strElapsedTime = GetDirectDebitRunActivityTime(objActivity.StartDateTime, objActivity.StopDateTime);
 
-							if(p_strDirectDebitRunActivity.Equals("Direct Debit Bills"))
+							if(strDirectDebitRunActivity.Equals("Direct Debit Bills"))
 							{
-                                strElapsedTime = strElapsedTime + " ( " + GetBillsAverageBillsPerMinute(p_objDirectDebitRun.NumberOfBills, dt.StartDateTime, dt.StopDateTime) + " BPM  )";
+                                strElapsedTime = strElapsedTime + " ( " + GetBillsAverageBillsPerMinute(p_objDirectDebitRun.NumberOfBills, objActivity.StartDateTime, objActivity.StopDateTime) + " BPM  )";
                             }
-                            result += p_objDynamicGUI.AddLabel("lblDirectDebitRunActivity" + Converter.CastToString(iCount) + "Value", "<b>Time Taken</b>:  " + strElapsedTime, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.HorizontalCenter, false, 0, "Time taken to " + p_strDirectDebitRunActivity, true);
+                            result += p_objDynamicGUI.AddLabel("lblDirectDebitRunActivity" + Converter.CastToString(iCount) + "Value", "<b>Time Taken</b>:  " + strElapsedTime, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.HorizontalCenter, false, 0, "Time taken to " + strDirectDebitRunActivity, true);
                         }
                         if (result.IsSuccess)
                         {
-                            lDirectDebitRunActivityTotalTime += dElapsedTicks;
+                            lDirectDebitRunActivityTotalTime += lElapsedTicks;
                         }							
 						p_objDynamicGUI.SetToDefaultParent();
                     }
@@ -1307,11 +1307,11 @@ namespace Welririx.Billing
         {
             Result result = Result.Success;
             
-			GroupArea caDirectDebitRunActivityStatus = FindControl(m_DIRECTDEBITRUNACTIVITYSTATUSGroupArea) as GroupArea;
-            if (caDirectDebitRunActivityStatus != null)
+			GroupArea gaDirectDebitRunActivityStatus = FindControl(m_DIRECTDEBITRUNACTIVITYSTATUSGroupArea) as GroupArea;
+            if (gaDirectDebitRunActivityStatus != null)
             {
-                caDirectDebitRunActivityStatus.Controls.Clear();
-                DynamicGUI objDynamicGUI = new DynamicGUI(caDirectDebitRunActivityStatus);
+                gaDirectDebitRunActivityStatus.Controls.Clear();
+                DynamicGUI objDynamicGUI = new DynamicGUI(gaDirectDebitRunActivityStatus);
                 objDynamicGUI.SetToDefaultParent();
                 
 				bool bIsDirectDebitRunSchedule=false;
@@ -1428,8 +1428,8 @@ namespace Welririx.Billing
                         objDynamicGUI.SetParent("ttScheduled");
                         result += objDynamicGUI.AddLabel("lblScheduled", strDisplayMessage, NullDefault.StringDefault, false, DynamicGUI.ControlAlignment.Left, false, NullDefault.IntDefault, strDisplayMessage, true);
                     }
-                    string[] n = { m_RERUNCheckBox, m_RECREATEACHFILECheckBox, m_PROCESSINGMETHODRADIO };
-                    result += EnableDirectDebitRunActivityParameters(n, true);	
+                    string[] arrControls = { m_RERUNCheckBox, m_RECREATEACHFILECheckBox, m_PROCESSINGMETHODRADIO };
+                    result += EnableDirectDebitRunActivityParameters(arrControls, true);	
                 }
                 result += RenderDirectDebitRunActivities(objDynamicGUI, p_objDirectDebitRun);
             }
@@ -1492,8 +1492,8 @@ namespace Welririx.Billing
                                 result += Page.AddCommand(new CmdSetInternalButtonDisabled(m_NAVBARGENERATEButton, false));
                                 result += Page.AddCommand(new CmdSetInternalButtonDisabled(m_NAVBARCANCELButton, true));
                             }
-                            string[] p = { m_RERUNCheckBox, m_RECREATEACHFILECheckBox , m_PROCESSINGMETHODRADIO };
-                            result += EnableDirectDebitRunActivityParameters(p, false);
+                            string[] arrControls = { m_RERUNCheckBox, m_RECREATEACHFILECheckBox , m_PROCESSINGMETHODRADIO };
+                            result += EnableDirectDebitRunActivityParameters(arrControls, false);
                             if (!objDirectDebitRun.ExtractThroughDate.Equals(NullDefault.DateTimeDefault))
                             {
                                 EditBox ebFrom = FindControl(GetDecoratedName("srExtractDateFrom")) as EditBox;
@@ -1575,8 +1575,8 @@ namespace Welririx.Billing
             Result result = Result.Success;
             if (result.IsSuccess)
             {
-                string[] p = { m_RERUNCheckBox, m_RECREATEACHFILECheckBox, m_PROCESSINGMETHODRADIO };
-                result += EnableDirectDebitRunActivityParameters(p, false);
+                string[] arrControls = { m_RERUNCheckBox, m_RECREATEACHFILECheckBox, m_PROCESSINGMETHODRADIO };
+                result += EnableDirectDebitRunActivityParameters(arrControls, false);
             }
             if (result.IsSuccess && GetStateValue(m_SVDECORATORID) != null)
             {
