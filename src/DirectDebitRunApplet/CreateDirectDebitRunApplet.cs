@@ -322,11 +322,11 @@ namespace Welririx.Billing
            Result result = Result.Success;
             if (int.Parse(base.GetControlValue(base.GetDecoratedName(m_PROCESSMETHOD_ControlID)).ToString()) == 0)
             {
-                result += base.SetControlAttribute((base.GetDecoratedName(m_STARTDATETIME_ControlId)), "Enabled", @"enabled", "False");
+                result += base.SetControlAttribute(base.GetDecoratedName(m_STARTDATETIME_ControlId), "Enabled", @"enabled", "False");
             }
             else
             {
-                result += base.SetControlAttribute((base.GetDecoratedName(m_STARTDATETIME_ControlId)), "Enabled", @"enabled", "True");
+                result += base.SetControlAttribute(base.GetDecoratedName(m_STARTDATETIME_ControlId), "Enabled", @"enabled", "True");
             }
             return result;    
         }
@@ -379,8 +379,8 @@ namespace Welririx.Billing
 			if ( objDirectDebitRun != null )
 			{
 				//Step 1: BillRun Key
-				object p_oBillRun = GetControlValue( m_BILLRUN_ControlId );
-				objDirectDebitRun.BillRun.BillRunKey = Converter.CastToInt( p_oBillRun );
+				object oBillRun = GetControlValue( m_BILLRUN_ControlId );
+				objDirectDebitRun.BillRun.BillRunKey = Converter.CastToInt( oBillRun );
 
 				//Step 2: Load By Key				
 				result += objDirectDebitRun.LoadByKey();

@@ -352,13 +352,13 @@ namespace Welririx.Billing
             IDirectDebitRun directDebitRun = this.NewComponent(m_DIRECTDEBITRUNMoniker, CurrentUser) as IDirectDebitRun;
             if (directDebitRun != null)
             {
-                Hashtable p_htConfigSettings = new Hashtable();
+                Hashtable htConfigSettings = new Hashtable();
 
-				returnedResult += directDebitRun.GetBillingBatchManagerConfigInfo(m_DIRECTDEBITRUNTASKXMLNode, ref p_htConfigSettings);
+				returnedResult += directDebitRun.GetBillingBatchManagerConfigInfo(m_DIRECTDEBITRUNTASKXMLNode, ref htConfigSettings);
 
-                if (p_htConfigSettings.Count > 0)
+                if (htConfigSettings.Count > 0)
                 {
-                    object commitNumberObj = p_htConfigSettings["CommitNumber"];
+                    object commitNumberObj = htConfigSettings["CommitNumber"];
                     if (commitNumberObj != null)
                     {
                         m_DirectDebitRunConfig.CommitInterval = Converter.CastToInt(commitNumberObj);

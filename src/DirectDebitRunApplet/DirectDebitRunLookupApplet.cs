@@ -164,8 +164,8 @@ namespace Welririx.Billing
                 var objGridState = p_objDirectDebitRun[0] as GridState;
                 if (objGridState != null && objGridState.SelectedRows.Count > 0)
                 {
-                    var objDirectDebitRun = objGridState.SelectedRows[0];
-                    int intDirectDebitRunKey = Converter.CastToInt(objDirectDebitRun.Cells["DirectDebitRun.DirectDebitRunKey"].Value);
+                    var objSelectedRow = objGridState.SelectedRows[0];
+                    int intDirectDebitRunKey = Converter.CastToInt(objSelectedRow.Cells["DirectDebitRun.DirectDebitRunKey"].Value);
 
                     //  set DirectDebitRunKey
                     res += this.SetControlValue(VContext.SourceID, intDirectDebitRunKey);
@@ -218,10 +218,10 @@ namespace Welririx.Billing
                 var objGridState = p_SelectedBillRunInfo[0] as GridState;
                 if (objGridState != null && objGridState.SelectedRows.Count > 0)
                 {
-                    var objBillRun = objGridState.SelectedRows[0];
+                    var objSelectedRow = objGridState.SelectedRows[0];
 
                     //  set BillRunKey
-                    int intBillRunKey = Converter.CastToInt(objBillRun.Cells["BillRun.BillRunKey"].Value);
+                    int intBillRunKey = Converter.CastToInt(objSelectedRow.Cells["BillRun.BillRunKey"].Value);
                     res = this.SetControlValue(VContext.SourceID, intBillRunKey);
                 }
             }
